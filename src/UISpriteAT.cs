@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UISpriteAT : MonoBehaviour {
+	public void NewSpriteId(Sprite sprite)
+	{
+		gameObject.GetComponent<Image>().sprite = sprite;
+	}
+}
