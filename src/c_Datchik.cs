@@ -39,6 +39,8 @@ public class c_Datchik : MonoBehaviour
     {
         timer = 0;
         ConveerActive = true;
+        conveer.GetComponent<c_Conveer>().OnDatchik = true;
+        conveer.GetComponent<c_Conveer>().Action();
     }
     private void ActivePlatform()
     {
@@ -88,6 +90,7 @@ public class c_Datchik : MonoBehaviour
         else if (ConveerActive && timer >= gameObject.GetComponent<coding>().volue2)
         {
             ConveerActive = false;
+            conveer.GetComponent<c_Conveer>().OnDatchik = false;
         }
         else if (PlatformActive && timer >= gameObject.GetComponent<coding>().volue2)
         {
