@@ -231,11 +231,11 @@ public class CoderTrigger : MonoBehaviour
                 }
                 else if (collision.gameObject.GetComponent<coding>().volue1 == 2)
                 {
-                    UI_Volue1.GetComponent<Image>().sprite = s_Platform;
+                    UI_Volue1.GetComponent<Image>().sprite = s_Conveer;
                 }
                 else if (collision.gameObject.GetComponent<coding>().volue1 == 3)
                 {
-                    UI_Volue1.GetComponent<Image>().sprite = s_Conveer;
+                    UI_Volue1.GetComponent<Image>().sprite = s_Platform;
                 }
 
                 if (collision.gameObject.GetComponent<coding>().volue3 == 1)

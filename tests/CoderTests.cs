@@ -1,0 +1,34 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CoderTests : SceneTest
+{
+    static Sprite Icon(CoderTrigger coder, string field) => Get<GameObject>(coder, field).GetComponent<Image>().sprite;
+
+    public static T Get<T>(Object target, string field) => (T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+
+    [Fact]
+    public void Job9_CoderAtASensorShowsItsPacketAndTheConveyorIcon()
+    {
+        Box(0, -1, 40, 1);
+        GameObject player = Player(0, 0.5f);
+        Sensor(1, 0, 2, 4, 1, "conveer", null);
+        CoderTrigger coder = Coder(player);
+        Run(10);
+        Run(20, KeyCode.F);
+        Assert.True(Get<GameObject>(coder, "coderUI").activeSelf);
+        Assert.True(Get<GameObject>(coder, "DatchikPacket").activeSelf);
+        Assert.False(Get<GameObject>(coder, "GunPacket").activeSelf);
+        Assert.Equal("s_Conveer", Icon(coder, "UI_Volue1").name);
+        Assert.Equal("s_OnPlayer", Icon(coder, "UI_Volue3").name);
+        Assert.Equal("4", Get<TMP_InputField>(coder, "UI_Volue2").text);
+        Assert.False(player.GetComponent<PlayerGo>().keyboard_on);
+
+        Run(20, KeyCode.Escape);
+        Assert.False(Get<GameObject>(coder, "coderUI").activeSelf);
+        Assert.Equal(50, coder.transform.position.x);
+        Assert.True(player.GetComponent<PlayerGo>().keyboard_on);
+    }
+}
