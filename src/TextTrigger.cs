@@ -117,8 +117,8 @@ public class TextTrigger: MonoBehaviour
             text_go = false;
             string str = "";
             // Copies the rest of the page in one go and stops after a slash, at the end of the
-            // script, or when i reaches 241.
-            while (ind < text.Length && i < 241)
+            // script, or when i reaches 240.
+            while (ind < text.Length && i < 240)
             {
                 if (text[ind] != '/')
                 {
