@@ -2,12 +2,11 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Level;
 
 public class CoderTests : SceneTest
 {
     static Sprite Icon(CoderTrigger coder, string field) => Get<GameObject>(coder, field).GetComponent<Image>().sprite;
-
-    public static T Get<T>(Object target, string field) => (T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 
     [Fact]
     public void Job9_CoderAtASensorShowsItsPacketAndTheConveyorIcon()
@@ -15,7 +14,7 @@ public class CoderTests : SceneTest
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
         Sensor(1, 0, 2, 4, 1, "conveer", null);
-        CoderTrigger coder = Coder(player);
+        CoderTrigger coder = Coder(50, 50, player, Warning(), out GameObject dialogs);
         Run(10);
         Run(20, KeyCode.F);
         Assert.True(Get<GameObject>(coder, "coderUI").activeSelf);

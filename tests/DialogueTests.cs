@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Level;
 
 public class DialogueTests : SceneTest
 {
@@ -10,9 +11,8 @@ public class DialogueTests : SceneTest
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
-        CoderTrigger coder = Coder(player);
-        GameObject dialogs = CoderTests.Get<GameObject>(coder, "dialogs");
-        TextMeshProUGUI text = CoderTests.Get<TextMeshProUGUI>(dialogs.GetComponent<TextTrigger>(), "dialog_text");
+        CoderTrigger coder = Coder(50, 50, player, Warning(), out GameObject dialogs);
+        TextMeshProUGUI text = Get<TextMeshProUGUI>(dialogs.GetComponent<TextTrigger>(), "dialog_text");
         string script = "";
         for (int i = 0; i < 300; i++)
         {

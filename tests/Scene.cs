@@ -1,8 +1,7 @@
-// Small scene helpers for the job tests: they build objects through the stand-in's host members.
-using TMPro;
+// Scene helpers for the job tests, beside the example's Level parts that they build with.
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
+using static Level;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -11,60 +10,6 @@ public abstract class SceneTest
     protected SceneTest()
     {
         EngineLoop.Reset();
-    }
-
-    /// <summary>A game object at (x, y) with a w x h box collider (none when w is 0).</summary>
-    public static GameObject Box(float x, float y, float w = 1, float h = 1, bool trigger = false, string tag = "Untagged")
-    {
-        var obj = new GameObject(tag) { tag = tag };
-        obj.transform.position = new Vector3(x, y, 0);
-        if (w > 0)
-        {
-            BoxCollider2D collider = obj.AddComponent<BoxCollider2D>();
-            collider.size = new Vector2(w, h);
-            collider.isTrigger = trigger;
-        }
-        return obj;
-    }
-
-    /// <summary>A pushable box: tagged Can_move, with a body, an animator and a sprite.</summary>
-    public static GameObject Crate(float x, float y)
-    {
-        GameObject crate = Box(x, y, 1, 1, false, "Can_move");
-        crate.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-        crate.AddComponent<Animator>();
-        crate.AddComponent<SpriteRenderer>();
-        return crate;
-    }
-
-    /// <summary>The player as jobs.md describes it, standing on a floor whose top is y - 1.</summary>
-    public static GameObject Player(float x, float y)
-    {
-        GameObject player = Box(x, y, 0.7f, 2, false, "Player");
-        player.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-        player.AddComponent<PlayerGo>();
-        player.AddComponent<move_object>();
-        player.AddComponent<inventory>();
-        player.AddComponent<Animator>();
-        player.AddComponent<AudioSource>();
-        return player;
-    }
-
-    public static T Add<T>(GameObject obj, params object[] fields) where T : Component, new()
-    {
-        T component = obj.AddComponent<T>();
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            EngineLoop.Set(component, (string)fields[i], fields[i + 1]);
-        }
-        return component;
-    }
-
-    public static GameObject Child(GameObject parent, float x, float y, float w = 0, float h = 0)
-    {
-        GameObject child = Box(x, y, w, h);
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     /// <summary>Holds the keys for that many frames of 0.02 s.</summary>
@@ -79,41 +24,8 @@ public abstract class SceneTest
 
     public static string State(GameObject obj) => obj.GetComponent<Animator>().state;
 
-    /// <summary>A programmable object: a body frozen in place, a solid w x 0.5 collider with a trigger zone on top.</summary>
-    public static GameObject Programmable(string what, float x, float y, float w, int volue1, int volue2, int volue3)
-    {
-        GameObject obj = Box(x, y, w, 0.5f);
-        BoxCollider2D zone = obj.AddComponent<BoxCollider2D>();
-        zone.isTrigger = true;
-        zone.size = new Vector2(w, 0.5f);
-        zone.offset = new Vector2(0, 0.4f);
-        obj.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
-        obj.AddComponent<Animator>();
-        obj.AddComponent<SpriteRenderer>();
-        Add<coding>(obj, "what_is_it", what, "volue1", volue1, "volue2", volue2, "volue3", volue3);
-        return obj;
-    }
-
-    /// <summary>A child whose kinematic body holds constraints for a script to copy.</summary>
-    public static void Holder(GameObject parent, RigidbodyConstraints2D constraints)
-    {
-        GameObject holder = Child(parent, parent.transform.position.x, parent.transform.position.y);
-        holder.AddComponent<Rigidbody2D>().isKinematic = true;
-        holder.GetComponent<Rigidbody2D>().constraints = constraints;
-    }
-
-    /// <summary>A platform (c_MoveHorizont or c_MoveVert) with its five children.</summary>
-    public static GameObject Platform<T>(float x, float y, float w, int volue1, int volue2, int volue3) where T : Component, new()
-    {
-        GameObject platform = Programmable(typeof(T) == typeof(c_MoveVert) ? "MovePlatformVertical" : "MovePlatformHorizontal", x, y, w, volue1, volue2, volue3);
-        Holder(platform, RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezeRotation);
-        Holder(platform, RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezeRotation);
-        Holder(platform, RigidbodyConstraints2D.FreezePosition);
-        Child(platform, x - w / 2 - 0.01f, y);
-        Child(platform, x + w / 2 + 0.01f, y);
-        platform.AddComponent<T>();
-        return platform;
-    }
+    /// <summary>Reads a field by name, as a host reads what the inspector shows.</summary>
+    public static T Get<T>(Object target, string field) => (T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 
     public static GameObject Conveyor(float x, float y, float w, int volue1, int volue2, int volue3)
     {
@@ -132,56 +44,5 @@ public abstract class SceneTest
         Add<coding>(sensor, "what_is_it", "Datchik", "volue1", volue1, "volue2", volue2, "volue3", volue3);
         Add<c_Datchik>(sensor, target, driven, "DatchikOn", new Sprite("on"), "DatchikOff", new Sprite("off"));
         return sensor;
-    }
-
-    public static GameObject UI(string name, GameObject parent = null)
-    {
-        var obj = new GameObject(name);
-        obj.AddComponent<Image>();
-        obj.transform.parent = parent?.transform;
-        return obj;
-    }
-
-    /// <summary>The coder at (50, 50) with its UI, warning and dialogue box; it is enabled, as after the pick-up.</summary>
-    public static CoderTrigger Coder(GameObject player)
-    {
-        GameObject coder = Box(50, 50, 0.3f, 0.3f, true);
-        CoderTrigger trigger = Add<CoderTrigger>(coder, "Player", player, "start_coord", new Vector2(50, 50),
-            "coderUI", UI("coderUI"), "UI_Volue1", UI("UI_Volue1"), "UI_Volue3", UI("UI_Volue3"),
-            "UI_Volue2", new GameObject("UI_Volue2").AddComponent<TMP_InputField>(), "warning", Warning(),
-            "dialogs", Dialogue(player, coder), "deniedClip", new AudioClip("denied"), "accessClip", new AudioClip("access"));
-        foreach (string packet in "PlatformMoveHorizontalPacket PlatformMoveVerticalPacket GunPacket DatchikPacket ConveerPacket".Split(' '))
-        {
-            EngineLoop.Set(trigger, packet, UI(packet));
-        }
-        foreach (string sprite in "s_MoveHorizontal s_MoveVertical s_MoveZ s_Rotate s_Shot s_Gun s_Platform s_Conveer s_BoxInput s_ConveerMove1 s_ConveerMove2 s_OnPlayer s_OnBox s_OnButton s_OnDatchik s_OnBoxZone".Split(' '))
-        {
-            EngineLoop.Set(trigger, sprite, new Sprite(sprite));
-        }
-        return trigger;
-    }
-
-    public static GameObject Warning()
-    {
-        GameObject warning = new GameObject("warning");
-        Add<WarningText>(warning, "warning_text", warning.AddComponent<TextMeshProUGUI>());
-        warning.SetActive(false);
-        return warning;
-    }
-
-    /// <summary>The dialogue box: TextTrigger, a BG image with a text child, and the click catcher.</summary>
-    public static GameObject Dialogue(GameObject player, GameObject coder)
-    {
-        GameObject dialogs = new GameObject("dialogs");
-        GameObject background = UI("BG");
-        TextMeshProUGUI text = new GameObject("text").AddComponent<TextMeshProUGUI>();
-        text.transform.parent = background.transform;
-        var click = new GameObject("TextClick");
-        Add<TextClick>(click, "dialogs", dialogs);
-        click.SetActive(false);
-        Add<TextTrigger>(dialogs, "dialog_text", text, "BG", background,
-            "TextClick", click, "Player", player, "coder", coder, "AutorNone", new Sprite("AutorNone"),
-            "AutorNikita", new Sprite("AutorNikita"), "AutorYunna", new Sprite("AutorYunna"), "AutorSerafim", new Sprite("AutorSerafim"));
-        return dialogs;
     }
 }
