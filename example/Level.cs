@@ -154,6 +154,31 @@ public static class Level
         return dialogs;
     }
 
+    /// <summary>The coder pick-up at (x, 1), with its hint text hidden.</summary>
+    public static GameObject PickUp(float x, GameObject player, GameObject coder)
+    {
+        GameObject hint = new GameObject("hint");
+        hint.AddComponent<TextMeshProUGUI>().text = "F: the coder";
+        hint.SetActive(false);
+        GameObject pickUp = Box(x, 1, 1, 2, true);
+        pickUp.AddComponent<SpriteRenderer>().sprite = new Sprite("coder");
+        Add<CoderPickUp>(pickUp, "coder_trig", coder, "Player", player, "trigger_text", hint,
+            "pickUp", new AudioClip("pick_up"), "empty", new Sprite("empty"));
+        return pickUp;
+    }
+
+    /// <summary>An unlocked door at (x, 1) that leads to "to", with its black fader hidden.</summary>
+    public static GameObject Door(float x, GameObject player, GameObject warning, Vector2 to)
+    {
+        GameObject fader = new GameObject("FaderBlack");
+        fader.AddComponent<Animator>();
+        fader.SetActive(false);
+        GameObject door = Box(x, 1, 1, 2, true);
+        Add<DoorTransition>(door, "coord_transiton", to, "FaderBlack", fader, "Player", player,
+            "warning", warning, "clip_vent", new AudioClip("vent"), "clip_door", new AudioClip("door"));
+        return door;
+    }
+
     /// <summary>
     /// One small level, left to right: a dialogue trigger, a box, a ledge on a high block, the coder
     /// pick-up, a locked door that the coder can open, and past the door a platform to program.
@@ -172,21 +197,10 @@ public static class Level
         Box(14.1f, 2.3f, 0.2f, 0.2f, true, "PointClimb");
         Box(14.5f, 1.2f, 1, 2.4f);
 
-        GameObject hint = new GameObject("hint");
-        hint.AddComponent<TextMeshProUGUI>().text = "F: the coder";
-        hint.SetActive(false);
-        GameObject pickUp = Box(17, 1, 1, 2, true);
-        pickUp.AddComponent<SpriteRenderer>().sprite = new Sprite("coder");
-        Add<CoderPickUp>(pickUp, "coder_trig", coder.gameObject, "Player", player, "trigger_text", hint,
-            "pickUp", new AudioClip("pick_up"), "empty", new Sprite("empty"));
-
-        GameObject fader = new GameObject("FaderBlack");
-        fader.AddComponent<Animator>();
-        fader.SetActive(false);
-        GameObject door = Box(20, 1, 1, 2, true);
+        PickUp(17, player, coder.gameObject);
+        GameObject door = Door(20, player, warning, new Vector2(30, 1));
+        door.GetComponent<DoorTransition>().isLocked = true;
         Add<coding>(door, "what_is_it", "Door");
-        Add<DoorTransition>(door, "coord_transiton", new Vector2(30, 1), "FaderBlack", fader, "Player", player,
-            "warning", warning, "clip_vent", new AudioClip("vent"), "clip_door", new AudioClip("door"), "isLocked", true);
 
         Platform<c_MoveHorizont>(34, 1, 2, 1, 2, 1);
         Box(38.5f, 2, 1, 4);

@@ -70,4 +70,57 @@ public class PlayerTests : SceneTest
         Run(1, KeyCode.Space);
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.y < vy);
     }
+
+    [Fact]
+    public void Job3_PushesThenPullsABoxAndLetsGo()
+    {
+        Box(0, -0.5f, 40, 1);
+        GameObject player = Player(0, 1);
+        PlayerGo go = player.GetComponent<PlayerGo>();
+        GameObject crate = Crate(1.5f, 0.5f);
+        Run(5);
+        Run(20, KeyCode.D);
+        Assert.Equal("player_push", State(player));
+        Assert.True(crate.transform.position.x > 1.6f);
+        Run(2, KeyCode.LeftShift);
+        float x = crate.transform.position.x;
+        Run(20, KeyCode.LeftShift, KeyCode.A);
+        Assert.Equal("player_pull", State(player));
+        Assert.Equal(player.transform, crate.transform.parent);
+        Assert.Equal(-2.25f, go.speed_negative);
+        Assert.InRange(crate.transform.position.x, x - 1, x - 0.8f);
+        Assert.Equal(1, player.transform.localScale.x);
+        Run(1, KeyCode.A);
+        Assert.Null(crate.transform.parent);
+        Assert.False(crate.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.Equal(4.5f, go.speed_positive);
+        Assert.Equal(-4.5f, go.speed_negative);
+    }
+
+    [Fact]
+    public void Job4_HangsOnALedgeThenClimbsOrDrops()
+    {
+        Box(0, -0.5f, 40, 1);
+        GameObject player = Player(0, 1);
+        PlayerGo go = player.GetComponent<PlayerGo>();
+        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+        Box(2.5f, 1.9f, 0.2f, 0.2f, true, "PointClimb");
+        Run(5);
+        Run(40, KeyCode.D);
+        Assert.Equal("player_holds_on", State(player));
+        Assert.Equal(2.19f, player.transform.position.x, 3);
+        Assert.Equal(1.01f, player.transform.position.y, 3);
+        Assert.Equal(0, body.gravityScale);
+        Assert.False(go.keyboard_on);
+        Run(1, KeyCode.Space);
+        Assert.Equal("player_rise", State(player));
+        Assert.Equal(go.jumpForce, body.velocity.y, 1);
+        Assert.True(go.keyboard_on);
+        Run(80);
+        Assert.Equal("player_holds_on", State(player));
+        Run(1, KeyCode.S);
+        Assert.Equal("player_rise", State(player));
+        Assert.Equal(1, body.gravityScale);
+        Assert.True(go.keyboard_on);
+    }
 }
