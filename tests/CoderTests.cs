@@ -30,4 +30,29 @@ public class CoderTests : SceneTest
         Assert.Equal(50, coder.transform.position.x);
         Assert.True(player.GetComponent<PlayerGo>().keyboard_on);
     }
+
+    [Fact]
+    public void Job9_ButtonsAndTheSettingFieldProgramTheObject()
+    {
+        Box(0, -0.5f, 40, 1);
+        GameObject player = Player(0, 1);
+        coding code = Platform<c_MoveHorizont>(1, 0.6f, 1, 1, 2, 2).GetComponent<coding>();
+        CoderTrigger coder = Coder(50, 50, player, Warning(), out _);
+        TMP_InputField field = Get<TMP_InputField>(coder, "UI_Volue2");
+        Run(5);
+        Run(20, KeyCode.F);
+        Assert.True(Get<GameObject>(coder, "PlatformMoveHorizontalPacket").activeSelf);
+        Assert.Equal("s_MoveHorizontal", Icon(coder, "UI_Volue1").name);
+        coder.GetIdActionCodeObject(3);
+        coder.GetIdTriggerCodeObject(1);
+        Assert.Equal(3, code.volue1);
+        Assert.Equal(1, code.volue3);
+        foreach (var (typed, shown, kept) in new[] { ("-9", "-9", -9), ("10", "", -9), ("9", "9", 9), ("-10", "", 9), ("x", "", 9), ("", "", 9) })
+        {
+            field.text = typed;
+            coder.GetIdSettingCodeObject();
+            Assert.Equal(shown, field.text);
+            Assert.Equal(kept, code.volue2);
+        }
+    }
 }
