@@ -63,7 +63,10 @@ public static class Level
         return child;
     }
 
-    /// <summary>A programmable object: a body frozen in place, a solid w x 0.5 collider with a trigger zone on top.</summary>
+    /// <summary>
+    /// A programmable object: a kinematic body frozen in place (its script moves it by velocity,
+    /// and what stands on it can't push it), a solid w x 0.5 collider with a trigger zone on top.
+    /// </summary>
     public static GameObject Programmable(string what, float x, float y, float w, int volue1, int volue2, int volue3)
     {
         GameObject obj = Box(x, y, w, 0.5f);
@@ -72,6 +75,7 @@ public static class Level
         zone.size = new Vector2(w, 0.5f);
         zone.offset = new Vector2(0, 0.4f);
         obj.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
+        obj.GetComponent<Rigidbody2D>().isKinematic = true;
         obj.AddComponent<Animator>();
         obj.AddComponent<SpriteRenderer>();
         Add<coding>(obj, "what_is_it", what, "volue1", volue1, "volue2", volue2, "volue3", volue3);

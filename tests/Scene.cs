@@ -45,4 +45,20 @@ public abstract class SceneTest
         Add<c_Datchik>(sensor, target, driven, "DatchikOn", new Sprite("on"), "DatchikOff", new Sprite("off"));
         return sensor;
     }
+
+    /// <summary>A pushable box kept out of the scene, for spawners to copy.</summary>
+    public static GameObject CratePrefab()
+    {
+        GameObject prefab = EngineLoop.Prefab("crate");
+        prefab.tag = "Can_move";
+        prefab.AddComponent<BoxCollider2D>();
+        prefab.AddComponent<Rigidbody2D>();
+        prefab.AddComponent<Animator>();
+        return prefab;
+    }
+
+    public static SpawnerAction Spawner(GameObject obj, Transform point, bool destroyNew)
+    {
+        return Add<SpawnerAction>(obj, "spawnObject", CratePrefab(), "spawnpoint", point, "destroyNew", destroyNew);
+    }
 }
