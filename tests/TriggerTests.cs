@@ -99,22 +99,37 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job24To26_BoxAndPlayerTriggers()
+    public void Job24_ABoxShowsTheSpareCube()
     {
-        GameObject spare = Hidden("spare"), platform = Box(20, 20, 1, 1), picture = Hidden("picture");
+        GameObject spare = Hidden("spare");
         Add<SecretCubeTrigger>(Box(0, 0, 1, 1, true), "spareCube", spare);
-        Box(4, 0, 1, 1, true).AddComponent<trigger>().platform = platform;
-        Box(8, 0, 1, 1, true).AddComponent<finalTrgger>().spr = picture;
-        GameObject crate = Crate(8, 0);
-        Run(2);
-        Assert.False(picture.activeSelf);
-        crate.transform.position = new Vector3(0, 0, 0);
+        Player(0, 0);
+        Run(1);
+        Assert.False(spare.activeSelf);
+        Crate(0, 0);
         Run(1);
         Assert.True(spare.activeSelf);
-        crate.transform.position = new Vector3(4, 0, 0);
+    }
+
+    [Fact]
+    public void Job25_ABoxBreaksThePlatform()
+    {
+        GameObject platform = Box(20, 20, 1, 1);
+        Box(0, 0, 1, 1, true).AddComponent<trigger>().platform = platform;
+        Crate(0, 0);
         Run(1);
         Assert.True(platform == null);
-        Player(8, 0);
+    }
+
+    [Fact]
+    public void Job26_ThePlayerShowsTheFinalPicture()
+    {
+        GameObject picture = Hidden("picture");
+        Box(0, 0, 1, 1, true).AddComponent<finalTrgger>().spr = picture;
+        Crate(0, 0);
+        Run(1);
+        Assert.False(picture.activeSelf);
+        Player(0, 0);
         Run(1);
         Assert.True(picture.activeSelf);
     }
