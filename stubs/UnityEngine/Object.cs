@@ -45,9 +45,8 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
             var copies = new Dictionary<Object, Object>();
-            GameObject root = CopyObjects(source, null, copies);
+            GameObject root = CopyObjects(original as GameObject, null, copies);
             foreach (var pair in copies)
             {
                 if (pair.Key is Component from && !(from is Transform))
@@ -55,7 +54,7 @@ namespace UnityEngine
                     CopyFields(from, (Component)pair.Value, copies);
                 }
             }
-            return original is GameObject ? root as T : copies[original] as T;
+            return root as T;
         }
 
         static GameObject CopyObjects(GameObject source, Transform parent, Dictionary<Object, Object> copies)
@@ -215,11 +214,7 @@ namespace UnityEngine
 
         public Transform transform => owner.transform;
 
-        public string tag
-        {
-            get => owner.tag;
-            set => owner.tag = value;
-        }
+        public string tag => owner.tag;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T[] GetComponents<T>() => owner.GetComponents<T>();

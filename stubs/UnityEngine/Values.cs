@@ -32,7 +32,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Vector2 v && v == this;
         public override int GetHashCode() => HashCode.Combine(x, y);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -59,7 +58,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Vector3 v && v == this;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Color
