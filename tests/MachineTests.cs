@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 using Xunit;
 using static Level;
 
