@@ -120,7 +120,7 @@ public class move_object : MonoBehaviour
                     GetComponent<PlayerGo>().jumpLock = false;
                     if(slowed)
                     {
-                        GetComponent<PlayerGo>().speed_positive = 4.5f;
+                        GetComponent<PlayerGo>().speed_positive += GetComponent<PlayerGo>().base_speed/2;
                         GetComponent<PlayerGo>().speed_negative -= GetComponent<PlayerGo>().base_speed/2;
                         slowed = false;
                     }

@@ -77,6 +77,8 @@ public class PlayerTests : SceneTest
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);
         PlayerGo go = player.GetComponent<PlayerGo>();
+        go.speed_positive = 3.6f;
+        go.speed_negative = -3.6f;
         GameObject crate = Crate(1.5f, 0.5f);
         Run(5);
         Run(20, KeyCode.D);
@@ -87,14 +89,14 @@ public class PlayerTests : SceneTest
         Run(20, KeyCode.LeftShift, KeyCode.A);
         Assert.Equal("player_pull", State(player));
         Assert.Equal(player.transform, crate.transform.parent);
-        Assert.Equal(-2.25f, go.speed_negative);
-        Assert.InRange(crate.transform.position.x, x - 1, x - 0.8f);
+        Assert.Equal(-1.8f, go.speed_negative);
+        Assert.InRange(crate.transform.position.x, x - 0.8f, x - 0.64f);
         Assert.Equal(1, player.transform.localScale.x);
         Run(1, KeyCode.A);
         Assert.Null(crate.transform.parent);
         Assert.False(crate.GetComponent<Rigidbody2D>().isKinematic);
-        Assert.Equal(4.5f, go.speed_positive);
-        Assert.Equal(-4.5f, go.speed_negative);
+        Assert.Equal(3.6f, go.speed_positive);
+        Assert.Equal(-3.6f, go.speed_negative);
     }
 
     [Fact]
