@@ -33,11 +33,11 @@ public class WarningText: MonoBehaviour
     {
         if(text != "")
         {
-            if (ind >= text.Length)
+            if (ind == text.Length)
             {
                 Invoke("Warning_off", 1f);
             }
-            else
+            else if (ind < text.Length)
             {
                 warning_text.text += text[ind];
             }

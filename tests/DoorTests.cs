@@ -58,6 +58,16 @@ public class DoorTests : SceneTest
         Run(15);
         Assert.Equal("", Said(warning));
         Assert.False(warning.activeSelf);
+
+        Run(5);
+        warning.SetActive(true);
+        warning.GetComponent<WarningText>().InputText("Yes");
+        Run(12);
+        Assert.Equal("Yes", Said(warning));
+        Run(45);
+        Assert.Equal("Yes", Said(warning));
+        Run(15);
+        Assert.Equal("", Said(warning));
     }
 
     [Fact]
