@@ -115,8 +115,10 @@ public static class Level
     {
         GameObject coder = Box(x, y, 0.3f, 0.3f, true);
         dialogs = Dialogue(player, coder);
+        GameObject coderUI = UI("coderUI");
+        coderUI.SetActive(false);
         CoderTrigger trigger = Add<CoderTrigger>(coder, "Player", player, "start_coord", new Vector2(x, y),
-            "coderUI", UI("coderUI"), "UI_Volue1", UI("UI_Volue1"), "UI_Volue3", UI("UI_Volue3"),
+            "coderUI", coderUI, "UI_Volue1", UI("UI_Volue1"), "UI_Volue3", UI("UI_Volue3"),
             "UI_Volue2", new GameObject("UI_Volue2").AddComponent<TMP_InputField>(), "warning", warning,
             "dialogs", dialogs, "deniedClip", new AudioClip("denied"), "accessClip", new AudioClip("access"));
         foreach (string packet in "PlatformMoveHorizontalPacket PlatformMoveVerticalPacket GunPacket DatchikPacket ConveerPacket".Split(' '))

@@ -246,6 +246,10 @@ public class CoderTrigger : MonoBehaviour
                 {
                     UI_Volue3.GetComponent<Image>().sprite = s_OnBox;
                 }
+                else if (collision.gameObject.GetComponent<coding>().volue3 == 3)
+                {
+                    UI_Volue3.GetComponent<Image>().sprite = s_OnButton;
+                }
 
                 coderUI.SetActive(true);
             }

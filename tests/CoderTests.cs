@@ -9,19 +9,21 @@ public class CoderTests : SceneTest
     static Sprite Icon(CoderTrigger coder, string field) => Get<GameObject>(coder, field).GetComponent<Image>().sprite;
 
     [Fact]
-    public void Job9_CoderAtASensorShowsItsPacketAndTheConveyorIcon()
+    public void Job9_CoderAtASensorShowsItsPacketAndIcons()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
-        Sensor(1, 0, 2, 4, 1, "conveer", null);
+        GameObject sensor = Sensor(1, 0, 2, 4, 3, "conveer", null);
+        EngineLoop.Set(sensor.GetComponent<c_Datchik>(), "ButtonObject", new GameObject("button").AddComponent<ButtonOnFlag>().gameObject);
         CoderTrigger coder = Coder(50, 50, player, Warning(), out GameObject dialogs);
         Run(10);
+        Assert.False(Get<GameObject>(coder, "coderUI").activeSelf);
         Run(20, KeyCode.F);
         Assert.True(Get<GameObject>(coder, "coderUI").activeSelf);
         Assert.True(Get<GameObject>(coder, "DatchikPacket").activeSelf);
         Assert.False(Get<GameObject>(coder, "GunPacket").activeSelf);
         Assert.Equal("s_Conveer", Icon(coder, "UI_Volue1").name);
-        Assert.Equal("s_OnPlayer", Icon(coder, "UI_Volue3").name);
+        Assert.Equal("s_OnButton", Icon(coder, "UI_Volue3").name);
         Assert.Equal("4", Get<TMP_InputField>(coder, "UI_Volue2").text);
         Assert.False(player.GetComponent<PlayerGo>().keyboard_on);
 
