@@ -241,4 +241,31 @@ public class MachineTests : SceneTest
         Assert.True(second == null);
         Assert.True(gunBox.can_fire);
     }
+
+    [Fact]
+    public void Job17_TheGunsNextBoxStartsWithoutDeath()
+    {
+        GameObject gun = Box(0, 0, 1, 1, true);
+        gun.AddComponent<Animator>();
+        Add<coding>(gun, "what_is_it", "Gun", "volue1", 1, "volue2", 3, "volue3", 3);
+        ButtonOnFlag button = new GameObject("button").AddComponent<ButtonOnFlag>();
+        button.ButtonState = true;
+        Add<c_GunBox>(gun, "ButtonObject", button.gameObject, "can_fire", true);
+        SpawnerAction spawner = Spawner(gun, Child(gun, 1.5f, 0).transform, false);
+        Add<LaserDestroyer2>(Box(5, 0, 1, 10), "gun", gun);
+        Run(2);
+        GameObject first = Get<GameObject>(spawner, "currentObject");
+        for (int i = 0; i < 100 && first != null; i++)
+        {
+            Run(1);
+        }
+        Run(1);
+        GameObject second = Get<GameObject>(spawner, "currentObject");
+        Assert.False(second == null);
+        Assert.False(second.GetComponent<Animator>().GetBool("Death"));
+        Run(10);
+        Assert.False(second.GetComponent<Animator>().GetBool("Death"));
+        Run(30);
+        Assert.True(second.GetComponent<Animator>().GetBool("Death"));
+    }
 }

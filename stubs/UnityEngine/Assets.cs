@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         /// <summary>The state last played (a host's record).</summary>
         public string state { get; private set; }
