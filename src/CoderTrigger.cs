@@ -82,7 +82,7 @@ public class CoderTrigger : MonoBehaviour
             Invoke("set_pos", 0.3f);
         }
 
-        if (norm_state == false && timer > 1 && is_coding == false)
+        if (norm_state == false && timer > 1 && is_coding == false && !IsInvoking("ReturnMove"))
         {
             ReturnEverything();
         }
@@ -320,9 +320,9 @@ public class CoderTrigger : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision) // Сработывание при не взаимодействии с препятсятвием
     {
-        CodeObj = null;
         if (collision.gameObject.GetComponent<coding>())
         {
+            CodeObj = null;
             if (!needText)
             {
                 Player.GetComponent<PlayerGo>().keyboard_on = true;
@@ -348,8 +348,7 @@ public class CoderTrigger : MonoBehaviour
             }
             ReturnEverything();
         }
-
-        if (DoorGameObject.GetComponent<DoorTransition>().isLocked && DoorGameObject.GetComponent<DoorTransition>().notRights) // Дверь закрыта на данных уровне прав Coder'a
+        else if (DoorGameObject.GetComponent<DoorTransition>().isLocked && DoorGameObject.GetComponent<DoorTransition>().notRights) // Дверь закрыта на данных уровне прав Coder'a
         {
 
             if (DoorGameObject.GetComponent<DoorTransition>().needText)
@@ -370,8 +369,7 @@ public class CoderTrigger : MonoBehaviour
             }
             ReturnEverything();
         }
-
-        if (DoorGameObject.GetComponent<DoorTransition>().isLocked == false) // Дверь уже открыта
+        else if (DoorGameObject.GetComponent<DoorTransition>().isLocked == false) // Дверь уже открыта
         {
             ReturnEverything();
         }

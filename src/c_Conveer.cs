@@ -152,7 +152,7 @@ public class c_Conveer : MonoBehaviour
                 }
                 else
                 {
-                    arrayGameobj[i].GetComponent<Rigidbody2D>().velocity += new Vector2(value2, arrayGameobj[i].GetComponent<Rigidbody2D>().velocity.y);
+                    arrayGameobj[i].GetComponent<Rigidbody2D>().velocity = new Vector2(value2, arrayGameobj[i].GetComponent<Rigidbody2D>().velocity.y);
                     getspeedMulti.Add(arrayGameobj[i].gameObject);
                 }
             }
@@ -210,7 +210,7 @@ public class c_Conveer : MonoBehaviour
                 }
                 else
                 {
-                    arrayGameobj[i].GetComponent<Rigidbody2D>().velocity += new Vector2(value2, arrayGameobj[i].GetComponent<Rigidbody2D>().velocity.y);
+                    arrayGameobj[i].GetComponent<Rigidbody2D>().velocity = new Vector2(value2, arrayGameobj[i].GetComponent<Rigidbody2D>().velocity.y);
                     getspeedMulti.Add(arrayGameobj[i].gameObject);
                 }
             }

@@ -339,7 +339,8 @@ public class c_MoveHorizont : MonoBehaviour
 
         if (platformOff)
         {
-            Invoke("PlatformOn", 1f);
+            if (!shutdown && !IsInvoking("PlatformOn"))
+                Invoke("PlatformOn", 1f);
         }
         else if (moveHorizont)
         {

@@ -177,7 +177,8 @@ public class c_MoveVert : MonoBehaviour
 
         if (platformOff)
         {
-            Invoke("PlatformOn", 1f);
+            if (!shutdown && !IsInvoking("PlatformOn"))
+                Invoke("PlatformOn", 1f);
         }
         else if (moveVert)
         {

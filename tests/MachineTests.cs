@@ -72,6 +72,39 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
+    public void Job10_ButtonPlatformSwitchedOffAgainStaysOff()
+    {
+        StaysOffWhenSwitchedOffAgain<c_MoveHorizont>();
+    }
+
+    [Fact]
+    public void Job11_ButtonPlatformSwitchedOffAgainStaysOff()
+    {
+        StaysOffWhenSwitchedOffAgain<c_MoveVert>();
+    }
+
+    /// <summary>Off on its button, on again 1.3 s after the button is let go, then off for as long as the button is on again.</summary>
+    static void StaysOffWhenSwitchedOffAgain<T>() where T : Component, new()
+    {
+        GameObject platform = Platform<T>(0, 0, 3, 2, 0, 3);
+        ButtonOnFlag button = new GameObject("button").AddComponent<ButtonOnFlag>();
+        EngineLoop.Set(platform.GetComponent<T>(), "ButtonObject", button.gameObject);
+        BoxCollider2D solid = platform.GetComponent<BoxCollider2D>();
+        button.ButtonState = true;
+        Run(2);
+        Assert.False(solid.enabled);
+        button.ButtonState = false;
+        Run(70);
+        Assert.True(solid.enabled);
+        button.ButtonState = true;
+        for (int i = 0; i < 60; i++)
+        {
+            Run(1);
+            Assert.False(solid.enabled);
+        }
+    }
+
+    [Fact]
     public void Job10_PlatformRotatesWhileTriggered()
     {
         GameObject platform = Platform<c_MoveHorizont>(0, 0, 3, 3, 10, 1);
@@ -124,14 +157,27 @@ public class MachineTests : SceneTest
     public void Job12_ConveyorActionTwoReversesWhenTheTriggerEnds()
     {
         Conveyor(0, 0, 12, 2, 3, 1);
+        Box(20, 0, 10, 0.5f);
         GameObject player = Player(-4, 1.25f);
         GameObject crate = Crate(0, 0.75f);
         Run(3);
         Assert.Equal(3, crate.GetComponent<Rigidbody2D>().velocity.x);
+        FallsAsAFreeBox(Crate(4, 3), Crate(17, 3));
         player.transform.position = new Vector3(-20, 5, 0);
         Run(3);
         Assert.Equal(-3, crate.GetComponent<Rigidbody2D>().velocity.x);
         Assert.Equal(0, player.GetComponent<PlayerGo>().speed_idle);
+        FallsAsAFreeBox(Crate(-4, 3), Crate(23, 3));
+    }
+
+    /// <summary>A box dropped onto the conveyor falls and lands as one dropped beside it.</summary>
+    static void FallsAsAFreeBox(GameObject crate, GameObject free)
+    {
+        for (int i = 0; i < 40; i++)
+        {
+            Run(1);
+            Assert.Equal(free.GetComponent<Rigidbody2D>().velocity.y, crate.GetComponent<Rigidbody2D>().velocity.y);
+        }
     }
 
     [Fact]

@@ -236,6 +236,12 @@ namespace UnityEngine
         {
             EngineLoop.invokes.Add(new EngineLoop.Pending(EngineLoop.time + time, EngineLoop.invokeCount++, this, methodName));
         }
+
+        /// <summary>Whether a call of the named method of this instance is waiting to run.</summary>
+        public bool IsInvoking(string methodName)
+        {
+            return EngineLoop.invokes.Exists(call => call.target == this && call.method == methodName);
+        }
     }
 
     public class Transform : Component
