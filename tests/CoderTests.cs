@@ -9,7 +9,7 @@ public class CoderTests : SceneTest
     static Sprite Icon(CoderTrigger coder, string field) => Get<GameObject>(coder, field).GetComponent<Image>().sprite;
 
     [Fact]
-    public void Job9_CoderAtASensorShowsItsPacketAndIcons()
+    public void CoderAtASensorShowsItsPacketAndIcons()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
@@ -34,7 +34,7 @@ public class CoderTests : SceneTest
     }
 
     [Fact]
-    public void Job9_ButtonsAndTheSettingFieldProgramTheObject()
+    public void ButtonsAndTheSettingFieldProgramTheObject()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);

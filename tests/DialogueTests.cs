@@ -7,7 +7,7 @@ using static Level;
 public class DialogueTests : SceneTest
 {
     [Fact]
-    public void Job19_ALongPageEndsAfter240CharactersTypedOrClicked()
+    public void ALongPageEndsAfter240CharactersTypedOrClicked()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
@@ -32,7 +32,7 @@ public class DialogueTests : SceneTest
     }
 
     [Fact]
-    public void Job19_DialoguePagesPortraitsClicksAndTheEnd()
+    public void DialoguePagesPortraitsClicksAndTheEnd()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(-5, 1);

@@ -10,7 +10,7 @@ public class DoorTests : SceneTest
     static string Played(GameObject player) => string.Join(" ", System.Linq.Enumerable.Select(player.GetComponent<AudioSource>().playedClips, clip => clip.name));
 
     [Fact]
-    public void Job5_DoorFadesAndMovesThePlayerOrWarnsWhenLocked()
+    public void DoorFadesAndMovesThePlayerOrWarnsWhenLocked()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);
@@ -43,7 +43,7 @@ public class DoorTests : SceneTest
     }
 
     [Fact]
-    public void Job6_WarningTypesThenHidesAndIgnoresANewMessage()
+    public void WarningTypesThenHidesAndIgnoresANewMessage()
     {
         GameObject warning = Warning();
         warning.SetActive(true);
@@ -71,7 +71,7 @@ public class DoorTests : SceneTest
     }
 
     [Fact]
-    public void Job7_PicksUpTheCoder()
+    public void PicksUpTheCoder()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);
@@ -89,7 +89,7 @@ public class DoorTests : SceneTest
     }
 
     [Fact]
-    public void Job8_CoderIsDeniedWithoutRightsUntilTheChipThenOpensTheDoor()
+    public void CoderIsDeniedWithoutRightsUntilTheChipThenOpensTheDoor()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);

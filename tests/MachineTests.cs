@@ -5,7 +5,7 @@ using static Level;
 public class MachineTests : SceneTest
 {
     [Fact]
-    public void Job13_SensorDrivesItsConveyorAndReleasesItLater()
+    public void SensorDrivesItsConveyorAndReleasesItLater()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(-5, 0.5f);
@@ -27,7 +27,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job10_PlatformCarriesThePlayerFreezesAndStopsAtAWall()
+    public void PlatformCarriesThePlayerFreezesAndStopsAtAWall()
     {
         GameObject platform = Platform<c_MoveHorizont>(0, 0, 3, 1, 2, 1);
         Box(4, 0, 1, 3);
@@ -52,7 +52,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job10_PlatformSwitchesOffAndBackOnOnceLeft()
+    public void PlatformSwitchesOffAndBackOnOnceLeft()
     {
         GameObject platform = Platform<c_MoveHorizont>(0, 0, 3, 2, 0, 1);
         Box(0, -6, 10, 1);
@@ -72,13 +72,13 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job10_ButtonPlatformSwitchedOffAgainStaysOff()
+    public void ButtonPlatformSwitchedOffAgainStaysOff()
     {
         StaysOffWhenSwitchedOffAgain<c_MoveHorizont>();
     }
 
     [Fact]
-    public void Job11_ButtonPlatformSwitchedOffAgainStaysOff()
+    public void ButtonVerticalPlatformSwitchedOffAgainStaysOff()
     {
         StaysOffWhenSwitchedOffAgain<c_MoveVert>();
     }
@@ -105,7 +105,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job10_PlatformRotatesWhileTriggered()
+    public void PlatformRotatesWhileTriggered()
     {
         GameObject platform = Platform<c_MoveHorizont>(0, 0, 3, 3, 10, 1);
         GameObject player = Player(0, 1.25f);
@@ -119,7 +119,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job11_VerticalPlatformLiftsThePlayerThenFreezes()
+    public void VerticalPlatformLiftsThePlayerThenFreezes()
     {
         GameObject platform = Platform<c_MoveVert>(0, 0, 3, 1, 2, 1);
         GameObject player = Player(0, 1.25f);
@@ -135,7 +135,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job12_ConveyorGivesItsSpeedWhileTriggeredAndTakesItBack()
+    public void ConveyorGivesItsSpeedWhileTriggeredAndTakesItBack()
     {
         GameObject conveyor = Conveyor(0, 0, 12, 1, 3, 1);
         GameObject player = Player(-4, 1.25f);
@@ -154,7 +154,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job12_ConveyorActionTwoReversesWhenTheTriggerEnds()
+    public void ConveyorActionTwoReversesWhenTheTriggerEnds()
     {
         Conveyor(0, 0, 12, 2, 3, 1);
         Box(20, 0, 10, 0.5f);
@@ -181,7 +181,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job12_ConveyorActionThreeMovesItselfToAWall()
+    public void ConveyorActionThreeMovesItselfToAWall()
     {
         GameObject conveyor = Conveyor(0, 0, 3, 3, 2, 1);
         Box(4, 0, 1, 3);
@@ -195,7 +195,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job14_GunFiresOnceCatchesItsBoxAndTurns()
+    public void GunFiresOnceCatchesItsBoxAndTurns()
     {
         GameObject stand = new GameObject("stand");
         GameObject gun = Child(stand, 0, 0, 2.908844f, 1.671551f);
@@ -236,7 +236,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job15_SpawnerKeepsOneCopyWhileActive()
+    public void SpawnerKeepsOneCopyWhileActive()
     {
         GameObject obj = Box(3, 4, 0);
         SpawnerAction spawner = Spawner(obj, obj.transform, true);
@@ -256,7 +256,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job16_TubeSwallowsABoxAndTheSpawnerReplacesIt()
+    public void TubeSwallowsABoxAndTheSpawnerReplacesIt()
     {
         GameObject obj = Box(10, 10, 0);
         SpawnerAction spawner = Spawner(obj, obj.transform, false);
@@ -271,7 +271,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job17_LasersDestroyBoxesAndTheSecondFreesTheGun()
+    public void LasersDestroyBoxesAndTheSecondFreesTheGun()
     {
         GameObject gun = new GameObject("gun");
         Add<coding>(gun);
@@ -289,7 +289,7 @@ public class MachineTests : SceneTest
     }
 
     [Fact]
-    public void Job17_TheGunsNextBoxStartsWithoutDeath()
+    public void TheGunsNextBoxStartsWithoutDeath()
     {
         GameObject gun = Box(0, 0, 1, 1, true);
         gun.AddComponent<Animator>();

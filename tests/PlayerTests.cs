@@ -5,7 +5,7 @@ using static Level;
 public class PlayerTests : SceneTest
 {
     [Fact]
-    public void Job1_RunsAndFacesEachWay()
+    public void RunsAndFacesEachWay()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
@@ -26,7 +26,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void Job2_JumpsFallsAndLands()
+    public void JumpsFallsAndLands()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
@@ -53,7 +53,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void Job2_NoJumpInTheAirOrWhileJumpLocked()
+    public void NoJumpInTheAirOrWhileJumpLocked()
     {
         Box(0, -1, 40, 1);
         GameObject player = Player(0, 0.5f);
@@ -72,7 +72,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void Job3_PushesThenPullsABoxAndLetsGo()
+    public void PushesThenPullsABoxAndLetsGo()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);
@@ -100,7 +100,7 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void Job4_HangsOnALedgeThenClimbsOrDrops()
+    public void HangsOnALedgeThenClimbsOrDrops()
     {
         Box(0, -0.5f, 40, 1);
         GameObject player = Player(0, 1);

@@ -7,7 +7,7 @@ using static Level;
 public class TriggerTests : SceneTest
 {
     [Fact]
-    public void Job18_ButtonTogglesOnlyWithThePlayerInside()
+    public void ButtonTogglesOnlyWithThePlayerInside()
     {
         Box(0, -1, 20, 1);
         GameObject player = Player(-5, 0.5f);
@@ -39,7 +39,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job20_DeathZoneResetsThePlayerAndDestroysTheRest()
+    public void DeathZoneResetsThePlayerAndDestroysTheRest()
     {
         Box(10, -3, 10, 1).AddComponent<DeathZoneAction>();
         GameObject player = Player(10, -1.5f);
@@ -51,7 +51,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job21_TrapPlatformDropsThePlayerAfterItsDelay()
+    public void TrapPlatformDropsThePlayerAfterItsDelay()
     {
         GameObject trap = Box(0, 0, 3, 1);
         trap.AddComponent<Animator>();
@@ -68,7 +68,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job22_ShowsWhileASolidBoxIsInside()
+    public void ShowsWhileASolidBoxIsInside()
     {
         GameObject shown = Hidden("shown");
         Add<ActiveTrigger>(Box(0, 0, 2, 2, true), "obj", shown);
@@ -84,7 +84,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job23_KeyShowsItsObjectsAndGoes()
+    public void KeyShowsItsObjectsAndGoes()
     {
         GameObject first = Hidden("first"), second = Hidden("second");
         GameObject key = Box(0, 1, 0.5f, 0.5f, true);
@@ -99,7 +99,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job24_ABoxShowsTheSpareCube()
+    public void ABoxShowsTheSpareCube()
     {
         GameObject spare = Hidden("spare");
         Add<SecretCubeTrigger>(Box(0, 0, 1, 1, true), "spareCube", spare);
@@ -112,7 +112,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job25_ABoxBreaksThePlatform()
+    public void ABoxBreaksThePlatform()
     {
         GameObject platform = Box(20, 20, 1, 1);
         Box(0, 0, 1, 1, true).AddComponent<trigger>().platform = platform;
@@ -122,7 +122,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job26_ThePlayerShowsTheFinalPicture()
+    public void ThePlayerShowsTheFinalPicture()
     {
         GameObject picture = Hidden("picture");
         Box(0, 0, 1, 1, true).AddComponent<finalTrgger>().spr = picture;
@@ -135,7 +135,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job27_AnimationTriggerShowsOrHidesAndReversesOnLeaving()
+    public void AnimationTriggerShowsOrHidesAndReversesOnLeaving()
     {
         GameObject player = Player(-5, 0);
         GameObject door = Hidden("door"), lamp = new GameObject("lamp");
@@ -167,7 +167,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job28_BoxPlateSwitchesItsObjectOrAnimation()
+    public void BoxPlateSwitchesItsObjectOrAnimation()
     {
         GameObject wall = new GameObject("wall"), gate = Hidden("gate");
         GameObject[] plates = { Box(0, 0, 1, 1, true), Box(5, 0, 1, 1, true) };
@@ -193,7 +193,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job29_LevelStartFadesOff()
+    public void LevelStartFadesOff()
     {
         GameObject fader = Hidden("fader");
         fader.SetActive(true);
@@ -207,7 +207,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job30_NextLevelFadesAndLoadsSceneOne()
+    public void NextLevelFadesAndLoadsSceneOne()
     {
         GameObject fade = Hidden("fade"), deathZone = Box(0, -10, 10, 1);
         Add<NextSceneTrigger>(Box(0, 0, 1, 2, true), "Fade", fade, "DeathZone", deathZone);
@@ -221,7 +221,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job31_UISpriteShowsTheGivenSprite()
+    public void UISpriteShowsTheGivenSprite()
     {
         GameObject icon = UI("icon");
         var sprite = new Sprite("s_Shot");
@@ -230,7 +230,7 @@ public class TriggerTests : SceneTest
     }
 
     [Fact]
-    public void Job32_CharacterFacesThePlayer()
+    public void CharacterFacesThePlayer()
     {
         GameObject player = Player(-3, 0);
         GameObject yunna = Box(0, 0, 0);
