@@ -29,10 +29,11 @@ public class TextTrigger: MonoBehaviour
     [SerializeField] Sprite AutorSerafim;
     [SerializeField] GameObject coder;
     /// <summary>
-    /// ind is the read position in text, and i counts the characters shown on the current page.
+    /// ind is the read position in text, and page_chars counts the characters shown on the current
+    /// page.
     /// </summary>
     private int ind;
-    private int i;
+    private int page_chars;
     void Update()
     {
         timer = timer + Time.deltaTime;
@@ -47,7 +48,7 @@ public class TextTrigger: MonoBehaviour
         text = data;
         text_go = true;
         ind = 0;
-        i = 0;
+        page_chars = 0;
         // A leading [N], [Y] or [S] picks the matching portrait and is skipped; anything else gets
         // the neutral portrait. For example, "[Y]Hi/Bye" sets the Y portrait and starts typing at
         // index 3.
@@ -90,22 +91,22 @@ public class TextTrigger: MonoBehaviour
             {
                 // After 240 characters the page pauses without consuming the next character, so
                 // the next page resumes exactly at ind.
-                if (i >= 240)
+                if (page_chars >= 240)
                 {
-                    i = 0;
+                    page_chars = 0;
                     text_go = false;
                     return;
                 }
                 // A slash ends the page and is consumed, so it is never displayed.
                 if (text[ind] == '/')
                 {
-                    i = 0;
+                    page_chars = 0;
                     text_go = false;
                     ind++;
                     return;
                 }
                 dialog_text.text += text[ind];
-                i++;
+                page_chars++;
             }
             ind++;            
         }
@@ -117,8 +118,8 @@ public class TextTrigger: MonoBehaviour
             text_go = false;
             string str = "";
             // Copies the rest of the page in one go and stops after a slash, at the end of the
-            // script, or when i reaches 240.
-            while (ind < text.Length && i < 240)
+            // script, or when page_chars reaches 240.
+            while (ind < text.Length && page_chars < 240)
             {
                 if (text[ind] != '/')
                 {
@@ -130,7 +131,7 @@ public class TextTrigger: MonoBehaviour
                     break;
                 }
                 ind++;
-                i++;
+                page_chars++;
             }
             // If the skip reached the end, clearing text makes the next click close the box.
             if (ind == text.Length)
@@ -165,7 +166,7 @@ public class TextTrigger: MonoBehaviour
                     BG.GetComponent<Image>().sprite = AutorNone;
                 }
                 dialog_text.text = "";
-                i = 0;
+                page_chars = 0;
                 text_go = true;
             }
             else
