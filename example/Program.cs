@@ -1,8 +1,9 @@
 /*
- * The start: does the engine's part for one small level (Level.Build). Each line of standard input
- * names the keys held for one frame ("D", "D Space", "E", "Mouse0"; empty: none), and "xN" at its
- * end holds them N frames. The frames run at 0.02 s each, then one line is printed: the player's
- * position, its clip, whether it is grounded, and any warning or dialogue text showing.
+ * The example program does the engine's part for one small level (Level.Build). Each line of
+ * standard input names the keys held for one frame ("D", "D Space", "E", "Mouse0"; empty: none),
+ * and "xN" at its end holds them N frames. The frames run at 0.02 s each, then one line is printed:
+ * the player's position, its clip, whether it is grounded, and any warning or dialogue text
+ * showing.
  */
 using System;
 using System.Collections.Generic;
